@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using WindowsLive.Writer.Api;
 using System.Windows.Forms;
@@ -32,9 +33,7 @@ namespace GeoMicroformat
 
                 dialog.SetData();
 
-                // ShowDialog is called without dialogOwner, so the dialog is not parented to the
-                // editor window.
-                DialogResult dialogResult = dialog.ShowDialog();
+                DialogResult dialogResult = dialog.ShowDialog(dialogOwner);
                 if (dialogResult == DialogResult.OK)
                 {
                     // Defaults are saved before the location is checked, so they persist even when
@@ -61,16 +60,12 @@ namespace GeoMicroformat
                     if (loc.IsValid)
                     {
                         StringBuilder sb = new StringBuilder();
-                        // htmlTagType is inserted unescaped as the element name, and the same tag
-                        // is not closed after the longitude abbr, so the caller's editor sees an
-                        // open element.
+                        // htmlTagType is inserted unescaped as the element name.
                         sb.Append("<" + dialog.htmlTagType + " class=\"geo\">");
                         if (dialog.displayText)
                             sb.Append(dialog.preText);
                         sb.Append("<abbr class=\"latitude\" value=\"");
-                        // ToString uses the current culture, so a comma-decimal locale writes 47,6
-                        // instead of 47.6 into the value attribute.
-                        sb.Append(loc.Latitude.ToString());
+                        sb.Append(loc.Latitude.Value.ToString(CultureInfo.InvariantCulture));
                         sb.Append("\"");
                         if (dialog.displayText)
                         {
@@ -84,7 +79,7 @@ namespace GeoMicroformat
                         else
                             sb.Append("/>");
                         sb.Append("<abbr class=\"longitude\" value=\"");
-                        sb.Append(loc.Longitude.ToString());
+                        sb.Append(loc.Longitude.Value.ToString(CultureInfo.InvariantCulture));
                         sb.Append("\"");
                         if (dialog.displayText)
                         {
@@ -95,6 +90,7 @@ namespace GeoMicroformat
                         }
                         else
                             sb.Append("/>");
+                        sb.Append("</" + dialog.htmlTagType + ">");
                         newContent = sb.ToString();
                     }
                 }
