@@ -56,7 +56,7 @@ namespace GeoMicroformat
 
                     // Casting to double? always gives non-null values, so IsValid is true on this
                     // path and the markup is always written once the dialog returns OK.
-                    GeoLocation loc = new GeoLocation((double)dialog.latitude, (double)dialog.longitude);
+                    GeoLocation loc = new GeoLocation(dialog.latitude, dialog.longitude);
                     if (loc.IsValid)
                     {
                         StringBuilder sb = new StringBuilder();
